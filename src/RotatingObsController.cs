@@ -52,6 +52,6 @@ public class RotatingObsController : MonoBehaviour {
         box.transform.RotateAround(rotPos, Vector3.forward, speed * Time.deltaTime);
         Vector3 position = (box.transform.position - rotPos).normalized * radius + rotPos;
         // Eases the box toward the radius at 0.5 units per second instead of snapping.
-        box.transform.localPosition = Vector3.MoveTowards(box.transform.localPosition, position, 0.5f * Time.deltaTime);
+        box.transform.position = Vector3.MoveTowards(box.transform.position, position, 0.5f * Time.deltaTime);
     }
 }
