@@ -45,4 +45,27 @@ static class Play
         Input.mousePosition = new Vector3(500, 300, 0);
         return marco;
     }
+
+    // Runs for a second toward the cursor, then presses B for the boss fight, with the boss put in
+    // the given animator state.
+    public static _3DPolloController Fight(string bossState = "Idle")
+    {
+        Load("mainScene");
+        Input.mousePosition = new Vector3(600, 300, 0);
+        Steps(60);
+        Press(KeyCode.B);
+        Steps(1);
+        var boss = Find<_3DPolloController>();
+        boss.GetComponent<Animator>().state = bossState;
+        return boss;
+    }
+
+    // Aims so that the paintball, which leaves ten units behind Marco, flies through the point,
+    // and clicks.
+    public static void Shoot(Vector3 point)
+    {
+        Transform marco = Find<_3DMarcoController>().transform;
+        Camera.main.transform.rotation = Quaternion.LookRotation(point - (marco.position - marco.forward * 10));
+        Press(KeyCode.Mouse0);
+    }
 }
