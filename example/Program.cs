@@ -11,6 +11,7 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene("mainScene");
+        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         string line;
         while (!Application.hasQuit && (line = Console.ReadLine()) != null)
         {
@@ -30,12 +31,12 @@ public static class Program
                     Input.down.Add(KeyCode.Mouse0);
                     break;
                 case "walk":
-                    Transform rig = Camera.main.transform.parent;
-                    rig.position = new Vector3(At(1), rig.position.y, At(2));
+                    Transform rig = Camera.main?.transform.parent;
+                    rig?.position = new Vector3(At(1), rig.position.y, At(2));
                     break;
                 case "aim":
-                    Transform camera = Camera.main.transform;
-                    camera.rotation = Quaternion.LookRotation(new Vector3(At(1), At(2), At(3)) - camera.position);
+                    Transform camera = Camera.main?.transform;
+                    camera?.rotation = Quaternion.LookRotation(new Vector3(At(1), At(2), At(3)) - camera.position);
                     break;
                 case "step":
                     for (int i = 0; i < At(1) && !Application.hasQuit; i++)

@@ -28,11 +28,14 @@ public static class Scenes
         return box;
     }
 
-    static ObstacleController Moving(GameObject box, float speed)
+    // A prefab that glows in its colour: the boss's targets and the pick-ups.
+    static GameObject Lit(string name, string tag)
     {
-        var mover = box.AddComponent<ObstacleController>();
-        mover.speed = speed;
-        return mover;
+        GameObject go = Make(name, Vector3.zero, new Vector3(3, 3, 3), tag);
+        go.AddComponent<Renderer>();
+        go.AddComponent<Light>();
+        go.AddComponent<Collider>();
+        return go;
     }
 
     static void MainScene()
@@ -84,7 +87,8 @@ public static class Scenes
             Make("Building " + i, new Vector3(0, 3, 10), new Vector3(4, 8, 1), "Building");
 
         GameObject movingBox = Make("Moving box", Vector3.zero, one);
-        ObstacleController mover = Moving(Box("Box", movingBox.transform, 0), 4.5f);
+        var mover = Box("Box", movingBox.transform, 0).AddComponent<ObstacleController>();
+        mover.speed = 4.5f;
         mover.startPosition = new Vector3(0, 2, 0);
         mover.endPosition = new Vector3(0, 12, 0);
 
@@ -93,8 +97,8 @@ public static class Scenes
         crushing.yTop = 15;
         crushing.yBot = 0;
         crushing.speed = 3;
-        Moving(Box("Top box", crusher.transform, 14), 0);
-        Moving(Box("Bottom box", crusher.transform, 1), 0);
+        Box("Top box", crusher.transform, 14).AddComponent<ObstacleController>();
+        Box("Bottom box", crusher.transform, 1).AddComponent<ObstacleController>();
 
         GameObject upDowns = Make("Up-downs", Vector3.zero, one);
         var row = upDowns.AddComponent<UpDownsController>();
@@ -104,7 +108,7 @@ public static class Scenes
         row.yBot = 0;
         row.speed = 4;
         GameObject rowBox = Box("Box", null, 0);
-        Moving(rowBox, 0);
+        rowBox.AddComponent<ObstacleController>();
         row.prefab = Engine.Prefab(rowBox);
 
         GameObject ring = Make("Ring", Vector3.zero, one);
@@ -146,10 +150,7 @@ public static class Scenes
         ball.lifetime = 100;
         fighter.ammo = Engine.Prefab(paintball);
 
-        GameObject pickUp = Make("Pick Up", Vector3.zero, new Vector3(3, 3, 3), "Pick Up");
-        pickUp.AddComponent<Renderer>();
-        pickUp.AddComponent<Light>();
-        pickUp.AddComponent<Collider>();
+        GameObject pickUp = Lit("Pick Up", "Pick Up");
         var colour = pickUp.AddComponent<_3DPickUpController>();
         colour.frequency = 0.5f;
         colour.lifetime = 1500;
@@ -167,10 +168,7 @@ public static class Scenes
         boss.rotationSpeed = 3;
         boss.player = marco;
 
-        GameObject target = Make("Target", Vector3.zero, new Vector3(3, 3, 3));
-        target.AddComponent<Renderer>();
-        target.AddComponent<Light>();
-        target.AddComponent<Collider>();
+        GameObject target = Lit("Target", "Untagged");
         var aim = target.AddComponent<_3DTargetController>();
         aim.pbTag = "Paintball";
         aim.frequency = 0.5f;
