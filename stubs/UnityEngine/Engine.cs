@@ -40,7 +40,7 @@ namespace UnityEngine
             {
                 if (gone is GameObject go)
                 {
-                    go.transform.SetParent(null);
+                    go.transform.parent = null;
                     Leave(go);
                 }
                 else if (gone is Component component)
@@ -104,7 +104,7 @@ namespace UnityEngine
                 activeSelf = original.activeSelf
             };
             Transform from = original.transform, to = copy.transform;
-            to.SetParent(parent);
+            to.parent = parent;
             to.localPosition = from.localPosition;
             to.localRotation = from.localRotation;
             to.localScale = from.localScale;

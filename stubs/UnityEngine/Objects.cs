@@ -123,25 +123,16 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
-        // Keeps the world position and rotation, as Unity does.
+        // Keeps the local values; the scene builders set them after the parent.
         public Transform parent
         {
             get => parentTransform;
             set
             {
-                Vector3 worldPosition = position;
-                Quaternion worldRotation = rotation;
-                SetParent(value);
-                position = worldPosition;
-                rotation = worldRotation;
+                parentTransform?.children.Remove(this);
+                parentTransform = value;
+                value?.children.Add(this);
             }
-        }
-
-        internal void SetParent(Transform newParent)
-        {
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
-            newParent?.children.Add(this);
         }
 
         internal Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
