@@ -164,7 +164,7 @@ public static class Scenes
         boss.targetDensity = 4;
         boss.radius = 10;
         boss.yOffset = 5;
-        boss.atkFrequency = 300;
+        boss.atkFrequency = 150;
         boss.rotationSpeed = 3;
         boss.player = marco;
 

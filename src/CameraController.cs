@@ -65,13 +65,13 @@ public class CameraController : MonoBehaviour {
     void GenerateBuildings()
     {
         int randomBuilding = 0;
-        randomBuilding = Random.Range(0, GameObjects.Length - 1);
+        randomBuilding = Random.Range(0, GameObjects.Length);
 
         // Retries until it hits an inactive building; if every candidate is active this never
         // returns.
         while (GameObjects[randomBuilding].active)
         {
-            randomBuilding = Random.Range(0, GameObjects.Length - 1);
+            randomBuilding = Random.Range(0, GameObjects.Length);
         }
         GameObjects[randomBuilding].SetActive(true);
         LoadedGOS[cptLoaded] = randomBuilding;

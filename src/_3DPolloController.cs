@@ -65,9 +65,6 @@ public class _3DPolloController : MonoBehaviour
         isDead();
         frameCounter++;
         spawnTarget();
-        // The counter also rises here, so it gains two per frame during "Attack1" and a shot fires
-        // after about atkFrequency / 2 frames in that state.
-        atkFrameCount++;
         FollowMarco();
         if (animator.GetCurrentAnimatorStateInfo(0).IsName("Attack1"))
         {

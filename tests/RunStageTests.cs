@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class RunStageTests
@@ -44,6 +46,12 @@ public class RunStageTests
         Input.mousePosition = new Vector3(750, 300, 0);
         Play.Steps(1);
         Assert.Equal(40 * Time.deltaTime, marco.transform.eulerAngles.z, 2);
+
+        // Turning up to a positive restingAngle, it stops there.
+        marco.restingAngle = 10;
+        marco.maxRotationThreshold = 30;
+        Play.Steps(20);
+        Assert.InRange(marco.transform.eulerAngles.z, 10, 10 + 80 * Time.deltaTime);
     }
 
     [Fact]
@@ -92,6 +100,13 @@ public class RunStageTests
         Play.Find<MarcoController>().transform.position = new Vector3(15, 5, 0);
         Play.Steps(1);
         Assert.Equal(new[] { -1f, 7, 15, 23, 31, 39 }, Shown());
+
+        // With as many buildings shown as there are, the last one is picked too and the fill ends.
+        var build = Engine.scenes["mainScene"];
+        Engine.scenes["mainScene"] = () => { build(); Play.Find<CameraController>().nbBuilding = 8; };
+        SceneManager.LoadScene("mainScene");
+        Assert.True(Task.Run(Engine.Step).Wait(5000));
+        Assert.Equal(8, Shown().Length);
     }
 
     [Fact]
