@@ -7,12 +7,12 @@ public class CameraController : MonoBehaviour {
     public float topLock, botLock;
     public int nbBuilding;
     public float spaceBtwBuilding;
-    GameObject[] GameObjects;
+    GameObject[] buildings;
     /// <summary>
-    /// Ring of indices into GameObjects for the active buildings, in spawn order; cptLoaded is the
+    /// Ring of indices into buildings for the active ones, in spawn order; cptLoaded is the
     /// next slot to write.
     /// </summary>
-    int[] LoadedGOS;
+    int[] loadedBuildings;
     int cptLoaded;
     int cptToCheck;
     float x = -9f;
@@ -20,7 +20,7 @@ public class CameraController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         gameCamera = Camera.main;
-        LoadedGOS = new int[nbBuilding];
+        loadedBuildings = new int[nbBuilding];
         LoadObjectBuildings();
         HideBuildings();
         InitialBuildingGenerate();
@@ -39,16 +39,16 @@ public class CameraController : MonoBehaviour {
     void LoadObjectBuildings()
     {
         GameObject[] obj = GameObject.FindGameObjectsWithTag("Building");
-        GameObjects = new GameObject[obj.Length];
+        buildings = new GameObject[obj.Length];
         for (int i = 0; i < obj.Length; i++)
         {
-            GameObjects[i] = obj[i].gameObject;
+            buildings[i] = obj[i].gameObject;
         }
     }
 
     void HideBuildings()
     {
-        foreach (GameObject build in GameObjects)
+        foreach (GameObject build in buildings)
         {
             build.SetActive(false);
         }
@@ -56,7 +56,7 @@ public class CameraController : MonoBehaviour {
 
     void InitialBuildingGenerate()
     {
-        for (int i = 0; i < LoadedGOS.Length; i++)
+        for (int i = 0; i < loadedBuildings.Length; i++)
         {
             GenerateBuildings();
         }
@@ -65,23 +65,23 @@ public class CameraController : MonoBehaviour {
     void GenerateBuildings()
     {
         int randomBuilding = 0;
-        randomBuilding = Random.Range(0, GameObjects.Length);
+        randomBuilding = Random.Range(0, buildings.Length);
 
         // Retries until it hits an inactive building; if every candidate is active this never
         // returns.
-        while (GameObjects[randomBuilding].active)
+        while (buildings[randomBuilding].active)
         {
-            randomBuilding = Random.Range(0, GameObjects.Length);
+            randomBuilding = Random.Range(0, buildings.Length);
         }
-        GameObjects[randomBuilding].SetActive(true);
-        LoadedGOS[cptLoaded] = randomBuilding;
+        buildings[randomBuilding].SetActive(true);
+        loadedBuildings[cptLoaded] = randomBuilding;
         cptLoaded++;
         UpdateCptToCheck();
         // Keeps the building's own y and z; only x is placed, each building spaceBtwBuilding after
         // the last, starting at -9.
-        float z = GameObjects[randomBuilding].transform.position.z, y = GameObjects[randomBuilding].transform.position.y;
+        float z = buildings[randomBuilding].transform.position.z, y = buildings[randomBuilding].transform.position.y;
 
-        GameObjects[randomBuilding].transform.position = new Vector3(x, y, z);
+        buildings[randomBuilding].transform.position = new Vector3(x, y, z);
         x += spaceBtwBuilding;
     }
 
@@ -89,11 +89,11 @@ public class CameraController : MonoBehaviour {
     {
         // Wraps the write slot. The slot being overwritten holds the oldest building, which is
         // hidden before reuse.
-        if (cptLoaded == LoadedGOS.Length)
+        if (cptLoaded == loadedBuildings.Length)
         {
             cptLoaded = 0;
         }
-        GameObjects[LoadedGOS[cptLoaded]].SetActive(false);
+        buildings[loadedBuildings[cptLoaded]].SetActive(false);
         GenerateBuildings();
     }
 
@@ -101,7 +101,7 @@ public class CameraController : MonoBehaviour {
     /// True once the watched building's x reaches the camera's x.
     /// </summary>
     bool CheckToUpdate () { 
-        Vector3 buildPos = GameObjects[LoadedGOS[cptToCheck]].transform.position;
+        Vector3 buildPos = buildings[loadedBuildings[cptToCheck]].transform.position;
         if (buildPos.x <= gameCamera.transform.position.x)
             return true;
 
@@ -111,7 +111,7 @@ public class CameraController : MonoBehaviour {
     void UpdateCptToCheck()
     {
         cptToCheck++;
-        if(cptToCheck == LoadedGOS.Length)
+        if(cptToCheck == loadedBuildings.Length)
         {
             cptToCheck = 0;
         }

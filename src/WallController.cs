@@ -15,9 +15,9 @@ public class WallController : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        Vector3 camPos = transform.position;
-        camPos.x = gameCamera.transform.position.x;
-        transform.position = camPos;
+        Vector3 pos = transform.position;
+        pos.x = gameCamera.transform.position.x;
+        transform.position = pos;
     }
 
     // Update is called once per frame

@@ -17,12 +17,12 @@ public class _3DMarcoController : MonoBehaviour {
     string polloAttacks = "PolloAttacks";
 
     Vector3 originalPos;
-    Quaternion origalRot;
+    Quaternion originalRot;
 
 	// Use this for initialization
 	void Start () {
         originalPos = transform.localPosition;
-        origalRot = transform.localRotation;
+        originalRot = transform.localRotation;
     }
 	
 	// Update is called once per frame
@@ -37,7 +37,7 @@ public class _3DMarcoController : MonoBehaviour {
         spawnPickUp();
         // Position and rotation are restored every frame, so collisions cannot move this object.
         transform.localPosition = originalPos;
-        transform.localRotation = origalRot;
+        transform.localRotation = originalRot;
     }
 
     void attackMove()
@@ -102,11 +102,11 @@ public class _3DMarcoController : MonoBehaviour {
     }
 
     void OnGUI() {
-        GUIStyle gameOverStyle = new GUIStyle(GUI.skin.label);
-        gameOverStyle.normal.textColor = Color.black;
-        gameOverStyle.fontSize = 25;
-        GUI.Label(new Rect(0, 0, 150, 50), "health : " + health, gameOverStyle);
-        GUI.Label(new Rect(0, 40, 150, 200), "Current Color : " + currentColor, gameOverStyle);
+        GUIStyle labelStyle = new GUIStyle(GUI.skin.label);
+        labelStyle.normal.textColor = Color.black;
+        labelStyle.fontSize = 25;
+        GUI.Label(new Rect(0, 0, 150, 50), "health : " + health, labelStyle);
+        GUI.Label(new Rect(0, 40, 150, 200), "Current Color : " + currentColor, labelStyle);
 
         // Crosshair is centred, then shifted down by sightOffset pixels.
         GUI.DrawTexture(new Rect((Screen.width - crosshair.width) / 2, (Screen.height - crosshair.height) / 2 + sightOffset, crosshair.width, crosshair.height), crosshair);
