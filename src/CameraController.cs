@@ -42,7 +42,7 @@ public class CameraController : MonoBehaviour {
         buildings = new GameObject[obj.Length];
         for (int i = 0; i < obj.Length; i++)
         {
-            buildings[i] = obj[i].gameObject;
+            buildings[i] = obj[i];
         }
     }
 
@@ -64,8 +64,7 @@ public class CameraController : MonoBehaviour {
 
     void GenerateBuildings()
     {
-        int randomBuilding = 0;
-        randomBuilding = Random.Range(0, buildings.Length);
+        int randomBuilding = Random.Range(0, buildings.Length);
 
         // Retries until it hits an inactive building; if every candidate is active this never
         // returns.

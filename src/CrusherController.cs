@@ -21,7 +21,7 @@ public class CrusherController : MonoBehaviour {
         boxesScript = GetComponentsInChildren<ObstacleController>(true);
         computeYPos();
         boxesScript[0].startPosition = new Vector3(0, b1Start, 0);
-        boxesScript[0].endPosition = new Vector3(0, b1End, 0); ;
+        boxesScript[0].endPosition = new Vector3(0, b1End, 0);
         boxesScript[1].startPosition = new Vector3(0, b2Start, 0);
         boxesScript[1].endPosition = new Vector3(0, b2End, 0);
         boxesScript[0].speed = speed;

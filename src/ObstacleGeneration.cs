@@ -50,9 +50,8 @@ public class ObstacleGeneration : MonoBehaviour {
             // despawnDistance is in screen pixels, compared with the obstacle's screen x.
             if (viewPos.x < despawnDistance)
             {
-                GameObject obs = obstacle;
                 obstacles.Remove(obstacle);
-                Destroy(obs);
+                Destroy(obstacle);
             }
         }
     }

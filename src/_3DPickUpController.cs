@@ -31,7 +31,7 @@ public class _3DPickUpController : MonoBehaviour
     private int frameCount;
 
     // save colors red, green, and blue to pick a random one
-    private int[] colors = new int[] { 'b', 'g', 'r' };
+    private char[] colors = new char[] { 'b', 'g', 'r' };
 
     // colors of power up ball
     private Color blink = Color.white;
@@ -50,7 +50,7 @@ public class _3DPickUpController : MonoBehaviour
     void initColor()
     {
         // The upper bound 3 is excluded, so one of the three colours is picked with equal chance.
-        color = ((char)colors[Random.Range(0, 3)]);
+        color = colors[Random.Range(0, 3)];
         rend.material.shader = Shader.Find("Standard");
         // set color to specified color
         if (color == 'b')

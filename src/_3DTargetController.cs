@@ -37,7 +37,7 @@ public class _3DTargetController : MonoBehaviour
     private int frameCount;
 
     // save colors red, green, and blue to pick a random one
-    private int[] colors = new int[] { 'b', 'g', 'r' };
+    private char[] colors = new char[] { 'b', 'g', 'r' };
 
     // blink color of the target
     private Color blink = Color.white;
@@ -45,7 +45,7 @@ public class _3DTargetController : MonoBehaviour
     private void Awake()
     {
         // Needs an object tagged "Pollo" with a _3DPolloController present at spawn time.
-        pollo = GameObject.FindGameObjectWithTag("Pollo").gameObject.
+        pollo = GameObject.FindGameObjectWithTag("Pollo").
                     GetComponent<_3DPolloController>();
         rend = GetComponent<Renderer>();
         light = GetComponent<Light>();
@@ -59,7 +59,7 @@ public class _3DTargetController : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound, so indices are 0 to 2 and all three
         // colours are equally likely.
-        color = ((char)colors[Random.Range(0, 3)]);
+        color = colors[Random.Range(0, 3)];
         rend.material.shader = Shader.Find("Standard");
         // set color to specified color
         if (color == 'b')
