@@ -49,8 +49,8 @@ public class _3DPickUpController : MonoBehaviour
 
     void initColor()
     {
-        // The upper bound 3 is excluded, so one of the three colours is picked with equal chance.
-        color = colors[Random.Range(0, 3)];
+        // The upper bound is excluded, so one of the three colours is picked with equal chance.
+        color = colors[Random.Range(0, colors.Length)];
         rend.material.shader = Shader.Find("Standard");
         // set color to specified color
         if (color == 'b')

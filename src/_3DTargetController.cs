@@ -59,7 +59,7 @@ public class _3DTargetController : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound, so indices are 0 to 2 and all three
         // colours are equally likely.
-        color = colors[Random.Range(0, 3)];
+        color = colors[Random.Range(0, colors.Length)];
         rend.material.shader = Shader.Find("Standard");
         // set color to specified color
         if (color == 'b')
