@@ -43,7 +43,9 @@ public class EndScreenTests
         var target = Play.Find<_3DTargetController>();
         Play.Find<_3DMarcoController>().currentColor = target.color;
         Play.Shoot(target.transform.position);
-        Play.Steps(40);
+        // The ball flies 2 units a frame, a target on the boss's far side is 80 units away, and the
+        // win screen loads only in the frames after the hit.
+        Play.Steps(45);
         Assert.Equal("win", Play.Scene);
         Assert.Equal(new[] { "You Win!\nScore : " + score + Choices }, GUI.shown);
         RetryAndQuit();
